@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -104,6 +107,55 @@ namespace Security.Tests
             {
                 return p.StandardOutput.ReadToEnd().Trim();
             }
+        }
+    
+        /// <summary>
+        /// A private field of a form, such as a designer control.
+        /// </summary>
+        public static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>
+        /// Runs act while a WinForms timer answers each form that it opens: a message box is closed
+        /// and its text kept, any other form is handed to answer. Gives the texts in order.
+        /// </summary>
+        public static List<string> Answering(Action act, Action<Form> answer = null)
+        {
+            var messages = new List<string>();
+            var seen = new HashSet<Form>();
+            foreach (Form form in Application.OpenForms)
+            {
+                seen.Add(form);
+            }
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var open = new List<Form>();
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        open.Add(form);
+                    }
+                    foreach (var form in open)
+                    {
+                        if (!form.Visible || !seen.Add(form)) continue;
+                        if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            messages.Add(Field<string>(form, "msgbox_text"));
+                            form.Close();
+                        }
+                        else if (answer != null)
+                        {
+                            answer(form);
+                        }
+                    }
+                };
+                timer.Start();
+                act();
+            }
+            return messages;
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Security.Tests
         {
             using (var waiting = new Waiting())
             {
-                var tmr = (Timer)typeof(Waiting).GetField("tmr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(waiting);
+                var tmr = Host.Field<Timer>(waiting, "tmr");
                 var wndProc = typeof(Waiting).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
                 Assert.True(tmr.Enabled);
 

@@ -32,7 +32,7 @@ namespace Security.Tests
             Source("202612");
             using (var main = new Main(new Log()))
             {
-                var tmr = (Timer)typeof(Main).GetField("tmr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                var tmr = Host.Field<Timer>(main, "tmr");
                 Assert.True(tmr.Enabled);
                 Assert.Equal(10000, tmr.Interval);
 
@@ -96,10 +96,9 @@ namespace Security.Tests
 
             program.GetMethod("SystemEvents_SessionSwitch", BindingFlags.NonPublic | BindingFlags.Static)
                 .Invoke(null, new object[] { null, new SessionSwitchEventArgs(SessionSwitchReason.SessionLock) });
-            program.GetMethod("SystemEvents_SessionEnding", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { null, new SessionEndingEventArgs(SessionEndReasons.Logoff) });
-            program.GetMethod("SystemEvents_SessionEnding", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { null, new SessionEndingEventArgs(SessionEndReasons.SystemShutdown) });
+            var sessionEnding = program.GetMethod("SystemEvents_SessionEnding", BindingFlags.NonPublic | BindingFlags.Static);
+            sessionEnding.Invoke(null, new object[] { null, new SessionEndingEventArgs(SessionEndReasons.Logoff) });
+            sessionEnding.Invoke(null, new object[] { null, new SessionEndingEventArgs(SessionEndReasons.SystemShutdown) });
 
             var csv = Read(Path.Combine(Host.LogFolder, DateTime.Now.ToString("yyyyMM") + ".csv")).Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
             var events = Array.ConvertAll(csv, line => line.Split(',')[2]);

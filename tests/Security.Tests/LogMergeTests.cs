@@ -71,12 +71,22 @@ namespace Security.Tests
         {
             var dir = Source("202611");
             File.WriteAllText(Host.LogFolder + "logserver.csv", Path.Combine(dir, "missing") + ",,\r\n", Host.Sjis);
+            var log = new Log();
 
-            new Log().Merge();
+            log.Merge();
+            log.Merge();
 
             Assert.Equal(Line, Read(Path.Combine(Host.LogFolder, "202611.csv")));
             Assert.True(File.Exists(Path.Combine(Host.LogFolder, "202611.dll")));
             Assert.False(Directory.Exists(Path.Combine(dir, "missing")));
+
+            // The root appears later, with the settings file unchanged.
+            Directory.CreateDirectory(Path.Combine(dir, "missing"));
+            log.Merge();
+
+            Assert.Equal(Line, Read(Path.Combine(dir, "missing", Environment.MachineName, "202611.csv")));
+            Assert.Equal(Line, Read(Path.Combine(Host.LogFolder, "202611.csv")));
+            Assert.False(File.Exists(Path.Combine(Host.LogFolder, "202611.dll")));
         }
 
         [Theory]
@@ -84,8 +94,8 @@ namespace Security.Tests
         [InlineData(1, null)]
         public void SessionLockIsLoggedUnlessRemoveToLock(int removeToLock, string eventName)
         {
+            // No log folder yet: the first event makes it.
             Host.NewFolder();
-            Directory.CreateDirectory(Host.LogFolder);
             using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\ZenveTo\おくとパス"))
             {
                 key.SetValue("RemoveToLock", removeToLock);

@@ -29,6 +29,13 @@ namespace OctopassLogMerge.Misc
         /// </summary>
         private List<string> deleteNgTempFiles;
 
+        /// <summary>
+        /// Characters of each kept source already appended to the local and the server CSV, so a
+        /// source that stays is merged again only from where it was left.
+        /// </summary>
+        private Dictionary<string, int> localMergedLength = new Dictionary<string, int>();
+        private Dictionary<string, int> serverMergedLength = new Dictionary<string, int>();
+
         #region Constructors
 
         public Log()
@@ -48,8 +55,8 @@ namespace OctopassLogMerge.Misc
 
             #endregion
 
-            // Files that failed to delete are skipped for the rest of the process, so their text
-            // is not appended again on every tick.
+            // Files that failed to delete are not deleted again for the rest of the process; only
+            // their new text is merged on later ticks.
             deleteNgTempFiles = new List<string>();
         }
 
@@ -66,14 +73,16 @@ namespace OctopassLogMerge.Misc
             // Seven columns: time, user, event, empty, PC name, two empty.
             var logFormat = "{0},{1},{2},,{3},,";
             var csv = string.Format(logFormat, currentTime.ToString("yyyy/MM/dd HH:mm:ss"), Environment.UserName, eventName, pcName);
+            Directory.CreateDirectory(localLogFolder);
             using (var sw = new StreamWriter(fileFullPath, true, enc))
             {
                 sw.WriteLine(csv);
             }
 
             // Merges at once rather than waiting for the timer, so the entry reaches the CSV even
-            // if the process ends soon after.
-            Merge();
+            // if the process ends soon after. A failed merge is left to the timer's next tick, so
+            // no exception leaves the system event handler.
+            try { Merge(); } catch (Exception) { }
         }
 
         /// <summary>
@@ -97,12 +106,13 @@ namespace OctopassLogMerge.Misc
                 Environment.UserName,
                 eventName,
                 pcName);
+            Directory.CreateDirectory(localLogFolder);
             using (var sw = new StreamWriter(fileFullPath, true, enc))
             {
                 sw.WriteLine(csv);
             }
 
-            Merge();
+            try { Merge(); } catch (Exception) { }
         }
 
         public Log.MergeResult Merge()
@@ -135,8 +145,8 @@ namespace OctopassLogMerge.Misc
 
             if (File.Exists(serverLogSettingFile))
             {
-                // The settings are re-read only when the file's last-write time changes; otherwise
-                // the cached serverLogFolder is reused.
+                // The settings are re-read only when the file's last-write time changes or the root
+                // was missing; otherwise the cached serverLogFolder is reused.
                 if (serverSettingFileDateTime != File.GetLastWriteTime(serverLogSettingFile))
                 {
                     serverLogFolder = string.Empty;
@@ -158,11 +168,15 @@ namespace OctopassLogMerge.Misc
                             serverLogFolder = Path.Combine(rootFolder, pcName);
 
                             // The PC subfolder is made only when the root exists. Otherwise
-                            // canMergeServerLog stays false and the sources are kept for a later
-                            // server merge.
+                            // canMergeServerLog stays false, the sources are kept for a later
+                            // server merge and the settings are read again on the next merge.
                             if (Directory.Exists(rootFolder) && !Directory.Exists(serverLogFolder))
                             {
                                 Directory.CreateDirectory(serverLogFolder);
+                            }
+                            else if (!Directory.Exists(rootFolder))
+                            {
+                                serverSettingFileDateTime = DateTime.MinValue;
                             }
 
                             #endregion
@@ -183,10 +197,7 @@ namespace OctopassLogMerge.Misc
 
             foreach (var fileNameFullPath in targetFiles)
             {
-                if (deleteNgTempFiles.Contains(fileNameFullPath))
-                {
-                    continue;
-                }
+                int mergedLength;
 
                 #region Get All File Text
 
@@ -214,8 +225,10 @@ namespace OctopassLogMerge.Misc
 
                     using (var sw = new StreamWriter(mergeFilePath, true, enc))
                     {
-                        sw.Write(allText);
+                        serverMergedLength.TryGetValue(fileNameFullPath, out mergedLength);
+                        sw.Write(allText.Substring(mergedLength));
                     }
+                    serverMergedLength[fileNameFullPath] = allText.Length;
 
                     #endregion
 
@@ -237,8 +250,10 @@ namespace OctopassLogMerge.Misc
 
                 using (var sw = new StreamWriter(localCsvFilePath, true, enc))
                 {
-                    sw.Write(allText);
+                    localMergedLength.TryGetValue(fileNameFullPath, out mergedLength);
+                    sw.Write(allText.Substring(mergedLength));
                 }
+                localMergedLength[fileNameFullPath] = allText.Length;
 
                 #endregion
 
@@ -248,11 +263,13 @@ namespace OctopassLogMerge.Misc
 
                 #region delete
 
-                if (deleteFlg)
+                if (deleteFlg && !deleteNgTempFiles.Contains(fileNameFullPath))
                 {
                     try
                     {
                         File.Delete(fileNameFullPath);
+                        localMergedLength.Remove(fileNameFullPath);
+                        serverMergedLength.Remove(fileNameFullPath);
                     }
                     catch (Exception)
                     {

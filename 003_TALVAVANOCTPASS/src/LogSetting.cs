@@ -56,6 +56,14 @@ namespace TALVAVAN.OCTPASS
                     MessageBox.Show(text);
                     return;
                 }
+                // The setting is read back only up to the first comma, here and in the log merge,
+                // so a folder with a comma could not be read back.
+                if (this.txt_Server.Text.Contains(","))
+                {
+                    text = string.Format("{0}\nカンマ「,」が含まれたフォルダを指定できません", this.txt_Server.Text);
+                    MessageBox.Show(text);
+                    return;
+                }
             }
             // One line with three comma-separated fields, the last two always empty, e.g.
             // "\\srv\logs,,". Load keeps only the text before the first comma.

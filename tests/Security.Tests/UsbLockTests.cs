@@ -81,7 +81,12 @@ namespace Security.Tests
         [Fact]
         public void LocksWithAConfirmedPasswordAndUnlocksWithIt()
         {
+            // First use: the key is there, AuthSeed3 not yet.
             SetState(Unlocked, 3);
+            using (var key = Registry.LocalMachine.OpenSubKey(Octpass, true))
+            {
+                key.DeleteValue("AuthSeed3");
+            }
 
             var form = Shown(true);
             Assert.Equal(new[] { "USBをロックしました。" }, Click(form, "btnDisable", "secret1", "secret1"));

@@ -284,7 +284,8 @@ namespace USBPortLocker
 			byte[] bPass = ((byte[])rkKey.GetValue(USBLOCK_REG_KEY));
 			rkKey.Close();
 			
-			return ((1 == bPass.Length) && (0 == bPass[0]));
+			//値がまだない場合もロックされていない
+			return (null == bPass) || ((1 == bPass.Length) && (0 == bPass[0]));
 		}
 		
 		/// <summary>
@@ -388,7 +389,9 @@ namespace USBPortLocker
 				throw new NullReferenceException("レジストリが用意されていません。");
 			}
 			
-			return (byte[])rkKey.GetValue(USBLOCK_REG_KEY);
+			byte[] bRegPw = (byte[])rkKey.GetValue(USBLOCK_REG_KEY);
+			rkKey.Close();
+			return bRegPw;
 		}
 		
 		/// <summary>
